@@ -16,6 +16,6 @@ namespace NORVOLOR.Ipp
         /// <summary>
         /// Single-thread, 4 Gb,    O(N)
         /// </summary>
-        ZO1X1ST
+        LZO1X1ST
     }
 }
