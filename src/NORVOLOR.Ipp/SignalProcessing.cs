@@ -22,16 +22,16 @@ namespace NORVOLOR.Ipp
             }
             finally
             {
-                bool ignored = false;
+                bool refAdded = false;
 
-                dftSpec.DangerousAddRef(ref ignored);
+                dftSpec.DangerousAddRef(ref refAdded);
 
                 IntPtr opaqueDftSpec = dftSpec.DangerousGetHandle();
                 UnsafeNativeMethods.IppsDFTSpec_C_64f* pDftSpec = (UnsafeNativeMethods.IppsDFTSpec_C_64f*)opaqueDftSpec.ToPointer();
 
                 IppUtils.VerifyIppStatus(UnsafeNativeMethods.ippsDFTFwd_CToC_64f(pSrcRe, pSrcIm, pDstRe, pDstIm, pDftSpec, dftSpec.WorkBuffer));
 
-                if (ignored)
+                if (refAdded)
                 {
                     dftSpec.DangerousRelease();
                 }
@@ -49,16 +49,16 @@ namespace NORVOLOR.Ipp
             }
             finally
             {
-                bool ignored = false;
+                bool refAdded = false;
 
-                fftSpec.DangerousAddRef(ref ignored);
+                fftSpec.DangerousAddRef(ref refAdded);
 
                 IntPtr opaqueFftSpec = fftSpec.DangerousGetHandle();
                 UnsafeNativeMethods.IppsFFTSpec_C_64f* pFftSpec = (UnsafeNativeMethods.IppsFFTSpec_C_64f*)opaqueFftSpec.ToPointer();
 
                 IppUtils.VerifyIppStatus(UnsafeNativeMethods.ippsFFTFwd_CToC_64f(pSrcRe, pSrcIm, pDstRe, pDstIm, pFftSpec, fftSpec.WorkBuffer));
 
-                if (ignored)
+                if (refAdded)
                 {
                     fftSpec.DangerousRelease();
                 }
