@@ -1844,14 +1844,14 @@ namespace NORVOLOR.Ipp
             int roiWidth,
             IppiSize maskSize)
         {
-            int pBufferSize = 0;
+            int bufferSize = 0;
             IppStatus ippStatus = UnsafeNativeMethods.legacy90ippiFilterMaxGetBufferSize_32f_C1R(
                 roiWidth,
                 maskSize,
-                &pBufferSize);
+                &bufferSize);
             IppUtils.VerifyIppStatus(ippStatus);
 
-            return pBufferSize;
+            return bufferSize;
         }
 
         public static unsafe void FilterMaxBorderReplicate(
