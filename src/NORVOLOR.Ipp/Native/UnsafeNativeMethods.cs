@@ -435,7 +435,7 @@ namespace NORVOLOR.Ipp.Native
             IppiSize srcRoiSize,
             IppiSize dstRoiSize,
             int topBorderHeight,
-            int leftborderwidth);
+            int leftBorderWidth);
 
         [DllImport(LibName)]
         internal static extern unsafe IppStatus ippiCopyReplicateBorder_32f_C1R(
@@ -586,7 +586,7 @@ namespace NORVOLOR.Ipp.Native
             float* pDst,
             int dstStep,
             IppiSize roiSize,
-            int KernelSize,
+            int kernelSize,
             float sigma,
             IppiBorderType borderType,
             float borderValue,
@@ -995,7 +995,7 @@ namespace NORVOLOR.Ipp.Native
         [DllImport(LegacyLibName)]
         internal static extern unsafe IppStatus legacy90ippiFilterGaussGetBufferSize_32f_C1R(
             IppiSize roiSize,
-            int KernelSize,
+            int kernelSize,
             int* pBufferSize);
 
         [DllImport(LegacyLibName)]
