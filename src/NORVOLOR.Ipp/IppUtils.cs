@@ -53,7 +53,7 @@ namespace NORVOLOR.Ipp
 
         internal static void VerifyIppStatus(IppStatus status)
         {
-            if (status != IppStatus.NoError && status < IppStatus.NoError)
+            if (status < IppStatus.NoError)
             {
                 throw new IppException(status);
             }
