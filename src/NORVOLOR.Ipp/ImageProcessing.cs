@@ -969,8 +969,8 @@ namespace NORVOLOR.Ipp
 
             IppUtils.VerifyIppStatus(ippStatus);
 
-            ptMinIndex = new IppiPoint(ptMinIndexInternal.x, ptMinIndexInternal.y);
-            ptMaxIndex = new IppiPoint(ptMaxIndexInternal.x, ptMaxIndexInternal.y);
+            ptMinIndex = ptMinIndexInternal;
+            ptMaxIndex = ptMaxIndexInternal;
         }
 
         public static unsafe void MaxIndx_C1R(
