@@ -1,8 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Runtime.ConstrainedExecution;
-using System.Runtime.CompilerServices;
-using System.Security.Permissions;
 
 using NORVOLOR.Ipp.Native;
 
