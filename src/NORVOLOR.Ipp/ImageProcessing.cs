@@ -2264,7 +2264,7 @@ namespace NORVOLOR.Ipp
                 roiSize,
                 &countOfValuesInRange,
                 1,
-                255);
+                byte.MaxValue);
             IppUtils.VerifyIppStatus(ippStatus);
 
             return countOfValuesInRange;
