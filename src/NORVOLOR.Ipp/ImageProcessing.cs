@@ -1974,9 +1974,9 @@ namespace NORVOLOR.Ipp
                     srcLineLen * System.Runtime.InteropServices.Marshal.SizeOf(typeof(Ipp32fc)),
                     fftSpecPtr,
                     fftSpec.WorkBuffer);
-                IppUtils.VerifyIppStatus(ippStatus);
-
                 if (refAdded) { fftSpec.DangerousRelease(); }
+
+                IppUtils.VerifyIppStatus(ippStatus);
             }
         }
 
@@ -2004,9 +2004,9 @@ namespace NORVOLOR.Ipp
                     dftSpec.Width * System.Runtime.InteropServices.Marshal.SizeOf(typeof(Ipp32fc)),
                     dftSpecPtr,
                     dftSpec.WorkBuffer);
-                IppUtils.VerifyIppStatus(ippStatus);
-
                 if (refAdded) { dftSpec.DangerousRelease(); }
+
+                IppUtils.VerifyIppStatus(ippStatus);
             }
         }
 
@@ -2031,9 +2031,9 @@ namespace NORVOLOR.Ipp
                     srcLineLen * System.Runtime.InteropServices.Marshal.SizeOf(typeof(Ipp32fc)),
                     fftSpecPtr,
                     fftSpec.WorkBuffer);
-                IppUtils.VerifyIppStatus(ippStatus);
-
                 if (refAdded) { fftSpec.DangerousRelease(); }
+
+                IppUtils.VerifyIppStatus(ippStatus);
             }
         }
 
@@ -2057,9 +2057,9 @@ namespace NORVOLOR.Ipp
                     dftSpec.Width * System.Runtime.InteropServices.Marshal.SizeOf(typeof(Ipp32fc)),
                     dftSpecPtr,
                     dftSpec.WorkBuffer);
-                IppUtils.VerifyIppStatus(ippStatus);
-
                 if (refAdded) { dftSpec.DangerousRelease(); }
+
+                IppUtils.VerifyIppStatus(ippStatus);
             }
         }
 

@@ -112,6 +112,13 @@ namespace NORVOLOR.Ipp.Tests
             }
 
             Assert.Throws<ArgumentException>(() => new FFTSpecHandle_C_32fc(4, 2, FourierFlag.Unknown, IppHintAlgorithm.None));
+
+            // A failed call leaves no reference on the spec, so disposing it frees it and no reference is left to release.
+            FFTSpecHandle_C_32fc failed = new FFTSpecHandle_C_32fc(4, 2, FourierFlag.DivFwdByN, IppHintAlgorithm.None);
+            Assert.Equal(IppStatus.NullPtrError, Assert.Throws<IppException>(() => ImageProcessing.FFT_2D_CtoC(null, 5, failed)).IppResult);
+            Assert.Equal(IppStatus.NullPtrError, Assert.Throws<IppException>(() => ImageProcessing.FFTInv_2D_CtoC(null, 5, failed)).IppResult);
+            failed.Dispose();
+            Assert.Throws<ObjectDisposedException>(() => failed.DangerousRelease());
         }
 
         [Fact]
@@ -142,6 +149,13 @@ namespace NORVOLOR.Ipp.Tests
                 Assert.Equal(i + 1, data[i].re, 5);
                 Assert.Equal(-2 * i, data[i].im, 5);
             }
+
+            // As for the FFT: a failed call leaves no reference on the spec.
+            DFTSpecHandle_C_32fc failed = new DFTSpecHandle_C_32fc(3, 2, FourierFlag.DivBySqrtN, IppHintAlgorithm.None);
+            Assert.Equal(IppStatus.NullPtrError, Assert.Throws<IppException>(() => ImageProcessing.DFT_2D_CtoC(null, failed)).IppResult);
+            Assert.Equal(IppStatus.NullPtrError, Assert.Throws<IppException>(() => ImageProcessing.DFTInv_2D_CtoC(null, failed)).IppResult);
+            failed.Dispose();
+            Assert.Throws<ObjectDisposedException>(() => failed.DangerousRelease());
         }
 
         [Fact]
