@@ -29,12 +29,14 @@ namespace NORVOLOR.Ipp
                 IntPtr opaqueDftSpec = dftSpec.DangerousGetHandle();
                 UnsafeNativeMethods.IppsDFTSpec_C_64f* pDftSpec = (UnsafeNativeMethods.IppsDFTSpec_C_64f*)opaqueDftSpec.ToPointer();
 
-                IppUtils.VerifyIppStatus(UnsafeNativeMethods.ippsDFTFwd_CToC_64f(pSrcRe, pSrcIm, pDstRe, pDstIm, pDftSpec, dftSpec.WorkBuffer));
+                IppStatus result = UnsafeNativeMethods.ippsDFTFwd_CToC_64f(pSrcRe, pSrcIm, pDstRe, pDstIm, pDftSpec, dftSpec.WorkBuffer);
 
                 if (refAdded)
                 {
                     dftSpec.DangerousRelease();
                 }
+
+                IppUtils.VerifyIppStatus(result);
             }
         }
 
@@ -56,12 +58,14 @@ namespace NORVOLOR.Ipp
                 IntPtr opaqueFftSpec = fftSpec.DangerousGetHandle();
                 UnsafeNativeMethods.IppsFFTSpec_C_64f* pFftSpec = (UnsafeNativeMethods.IppsFFTSpec_C_64f*)opaqueFftSpec.ToPointer();
 
-                IppUtils.VerifyIppStatus(UnsafeNativeMethods.ippsFFTFwd_CToC_64f(pSrcRe, pSrcIm, pDstRe, pDstIm, pFftSpec, fftSpec.WorkBuffer));
+                IppStatus result = UnsafeNativeMethods.ippsFFTFwd_CToC_64f(pSrcRe, pSrcIm, pDstRe, pDstIm, pFftSpec, fftSpec.WorkBuffer);
 
                 if (refAdded)
                 {
                     fftSpec.DangerousRelease();
                 }
+
+                IppUtils.VerifyIppStatus(result);
             }
         }
 

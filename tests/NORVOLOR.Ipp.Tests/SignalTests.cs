@@ -71,6 +71,22 @@ namespace NORVOLOR.Ipp.Tests
         }
 
         [Fact]
+        public unsafe void FailedTransformsLeaveNoReferenceOnTheirSpecs()
+        {
+            // Disposing a spec frees it only once no call holds a reference on it; after that no reference is left to release.
+            var dftSpec = new DFTSpecHandle_C_64f(4, FourierFlag.NoDivByAny, IppHintAlgorithm.None);
+            var fftSpec = new FFTSpecHandle_C_64f(2, FourierFlag.NoDivByAny, IppHintAlgorithm.None);
+            Assert.Equal(IppStatus.NullPtrError, Assert.Throws<IppException>(
+                () => SignalProcessing.DFTFwd_CToC(null, null, null, null, dftSpec)).IppResult);
+            Assert.Equal(IppStatus.NullPtrError, Assert.Throws<IppException>(
+                () => SignalProcessing.FFTFwd_CToC(null, null, null, null, fftSpec)).IppResult);
+            dftSpec.Dispose();
+            fftSpec.Dispose();
+            Assert.Throws<ObjectDisposedException>(() => dftSpec.DangerousRelease());
+            Assert.Throws<ObjectDisposedException>(() => fftSpec.DangerousRelease());
+        }
+
+        [Fact]
         public unsafe void ErfGivesKnownValues()
         {
             Assert.Equal(0.5204998778130465, SignalProcessing.Erf(0.5), 15);
