@@ -2291,7 +2291,7 @@ namespace NORVOLOR.Ipp
             IppUtils.VerifyIppStatus(ippStatus);
 
             // Exec.
-            ippStatus = UnsafeNativeMethods.legacy90ippiDilateBorderReplicate_8u_C1R(
+            IppStatus dilateStatus = UnsafeNativeMethods.legacy90ippiDilateBorderReplicate_8u_C1R(
                 pSrc,
                 stride,
                 pDst,
@@ -2299,9 +2299,9 @@ namespace NORVOLOR.Ipp
                 roiSize,
                 IppiBorderType.Replicated,
                 specPtr);
-            IppUtils.VerifyIppStatus(ippStatus);
 
             ippStatus = UnsafeNativeMethods.legacy90ippiMorphologyFree(specPtr);
+            IppUtils.VerifyIppStatus(dilateStatus);
             IppUtils.VerifyIppStatus(ippStatus);
         }
 
