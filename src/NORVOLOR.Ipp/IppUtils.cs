@@ -31,6 +31,8 @@ namespace NORVOLOR.Ipp
                 {
                     if (!initialised)
                     {
+                        // Set first: the IppException that a failed call below throws calls Init from its type initializer.
+                        initialised = true;
                         UpdatePathEnvironmentVariable();
 
                         CpuFeatures features = GetCpuFeatures();
@@ -39,8 +41,6 @@ namespace NORVOLOR.Ipp
                         VerifyIppStatus(UnsafeNativeMethods.legacy90ippcvInit());
                         VerifyIppStatus(UnsafeNativeMethods.legacy90ippiInit());
                         VerifyIppStatus(UnsafeNativeMethods.legacy90ippmInit());
-
-                        initialised = true;
                     }
                 }
             }
